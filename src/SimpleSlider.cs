@@ -1,0 +1,70 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SimpleSlider : MonoBehaviour
+{
+	public GameObject back;
+	public GameObject front;
+	public GameObject mask;
+	public float barHeight;
+
+	private float _min;
+	public float min
+	{
+		get
+		{
+			return _min;
+		}
+		set
+		{
+			_min = value;
+			UpdateImages();
+		}
+	}
+
+	private float range = 1;
+
+	private float _max = 1;
+	public float max
+	{
+		get
+		{
+			return _max;
+		}
+		set
+		{
+			_max = value;
+			UpdateImages();
+		}
+	}
+
+	private float _val;
+	public float val
+	{
+		get
+		{
+			return _val;
+		}
+		set
+		{
+			_val = value;
+			UpdateImages();
+		}
+	}
+
+	private void Start()
+	{
+		// range is set only in Start, so later changes to min or max do not change the scale.
+		range = max - min;
+	}
+
+	private void UpdateImages()
+	{
+		// Slides the mask from -barHeight up to 0 as val goes from 0 to range; for example,
+		// barHeight 100 and val half of range give -50.
+		float posY = (-barHeight + (barHeight * (val / range)));
+
+		mask.transform.DOLocalMoveY(posY, 0.5f).SetEase(Ease.OutSine);
+	}
+}

@@ -1,0 +1,38 @@
+using DG.Tweening;
+using UnityEngine;
+using System.Collections;
+using strange.extensions.mediation.impl;
+using System.Collections.Generic;
+
+public class TutorialPowerBarView : View {
+
+    public GameObject finger;
+    public GameObject shine;
+
+    protected override void Awake() {
+		base.Awake();
+
+        // The finger starts hidden and only appears through PressAnimation.
+        finger.SetActive( false );
+    }
+
+    private void Update() {
+        if( shine.activeInHierarchy && !finger.activeInHierarchy ) {
+            ShowPressAnimation();
+        }
+    }
+
+    public void ShowPressAnimation() {
+        StartCoroutine( PressAnimation() );
+    }
+
+    private IEnumerator PressAnimation() {
+        // Each loop leaves the finger hidden for 1 s, then shows it for 3 s, then starts itself
+        // again.
+        yield return new WaitForSeconds( 1f );
+        finger.SetActive( true );
+        yield return new WaitForSeconds( 3f );
+        finger.SetActive( false );
+        StartCoroutine( PressAnimation() );
+    }
+}
