@@ -10,10 +10,10 @@ public class BackgroundMusicMediator : EventMediator
 	public override void OnRegister ()
 	{
 		base.OnRegister ();
-		dispatcher.AddListener( GameEvent.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished );
-		dispatcher.AddListener( GameEvent.UPDATE_SCORE, OnUpdatedScore );
-		dispatcher.AddListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
-		dispatcher.AddListener( GameEvent.OPPONENT_LOOSE, OnOpponentLoose );
+		dispatcher.AddListener( GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished );
+		dispatcher.AddListener( GameEvents.UPDATE_SCORE, OnUpdatedScore );
+		dispatcher.AddListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.AddListener( GameEvents.OPPONENT_LOOSE, OnOpponentLoose );
 	}
 
 	/// <summary>
@@ -49,8 +49,8 @@ public class BackgroundMusicMediator : EventMediator
 
 	private void OnDestroy ()
 	{
-		dispatcher.RemoveListener( GameEvent.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished );
-		dispatcher.RemoveListener( GameEvent.UPDATE_SCORE, OnUpdatedScore );
-		dispatcher.RemoveListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.RemoveListener( GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished );
+		dispatcher.RemoveListener( GameEvents.UPDATE_SCORE, OnUpdatedScore );
+		dispatcher.RemoveListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
 	}
 }

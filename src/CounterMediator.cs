@@ -11,8 +11,8 @@ public class CounterMediator : EventMediator
 	{
 		base.OnRegister ();
 		// The view's DEDUCT_LIFE is passed on to the global dispatcher under the same event name.
-		view.dispatcher.AddListener( GameEvent.DEDUCT_LIFE, OnGameOver );
-		dispatcher.AddListener( GameEvent.UPDATE_SCORE, OnUpdateScore );
+		view.dispatcher.AddListener( GameEvents.DEDUCT_LIFE, OnGameOver );
+		dispatcher.AddListener( GameEvents.UPDATE_SCORE, OnUpdateScore );
 	}
 
 	void OnUpdateScore(IEvent evt)
@@ -23,11 +23,11 @@ public class CounterMediator : EventMediator
 
 	void OnGameOver()
 	{
-		dispatcher.Dispatch (GameEvent.DEDUCT_LIFE);
+		dispatcher.Dispatch (GameEvents.DEDUCT_LIFE);
 	}
 
 	private void OnDestroy ()
 	{
-		dispatcher.RemoveListener( GameEvent.UPDATE_SCORE, OnUpdateScore );
+		dispatcher.RemoveListener( GameEvents.UPDATE_SCORE, OnUpdateScore );
 	}
 }

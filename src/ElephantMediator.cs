@@ -11,10 +11,10 @@ public class ElephantMediator : EventMediator
     {
 		base.OnRegister();
 
-		dispatcher.AddListener(EventList.GAME_OVER, OnGameOver);
-		dispatcher.AddListener(EventList.BRICK_DROPPED, OnBrickDropped);
-		dispatcher.AddListener(EventList.SPAWN_RHINO, OnSpawnRhino);
-		dispatcher.AddListener(EventList.OPPONENT_LOOSE, OnLoose);
+		dispatcher.AddListener(GameEvents.GAME_OVER, OnGameOver);
+		dispatcher.AddListener(GameEvents.BRICK_DROPPED, OnBrickDropped);
+		dispatcher.AddListener(GameEvents.SPAWN_RHINO, OnSpawnRhino);
+		dispatcher.AddListener(GameEvents.OPPONENT_LOOSE, OnLoose);
 
 		view.dispatcher.AddListener(ElephantView.MOUSE_DOWN, OnMouseDown);
 
@@ -24,7 +24,7 @@ public class ElephantMediator : EventMediator
 
     private void OnMouseDown()
     {
-        dispatcher.Dispatch(EventList.OPPONENT_CLICKED);
+        dispatcher.Dispatch(GameEvents.OPPONENT_CLICKED);
     }
 
     void OnBrickDropped(IEvent evt)
@@ -35,7 +35,7 @@ public class ElephantMediator : EventMediator
         {
 			// Clears any running elephant before a new one is placed.
 			view.OnGameOver();
-            dispatcher.Dispatch(EventList.SHOW_INTRO, UI.ELEPHANT);
+            dispatcher.Dispatch(GameEvents.SHOW_INTRO, IntrosView.ELEPHANT);
 
             // Keeps the view's x and z and places it CHARACTER_OFFSET below the brick's height.
             Vector3 targetPos = new Vector3(view.transform.position.x, brick.transform.position.y - ConfigService.CHARACTER_OFFSET, view.transform.position.z);
@@ -73,9 +73,9 @@ public class ElephantMediator : EventMediator
 
 	void OnDestroy()
 	{
-		dispatcher.RemoveListener(EventList.GAME_OVER, OnGameOver);
-		dispatcher.RemoveListener(EventList.BRICK_DROPPED, OnBrickDropped);
-		dispatcher.RemoveListener(EventList.SPAWN_RHINO, OnSpawnRhino);
-		dispatcher.RemoveListener(EventList.OPPONENT_LOOSE, OnLoose);
+		dispatcher.RemoveListener(GameEvents.GAME_OVER, OnGameOver);
+		dispatcher.RemoveListener(GameEvents.BRICK_DROPPED, OnBrickDropped);
+		dispatcher.RemoveListener(GameEvents.SPAWN_RHINO, OnSpawnRhino);
+		dispatcher.RemoveListener(GameEvents.OPPONENT_LOOSE, OnLoose);
 	}
 }

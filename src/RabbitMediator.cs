@@ -12,10 +12,10 @@ public class RabbitMediator : EventMediator
     {
         base.OnRegister();
 
-        dispatcher.AddListener(EventList.GAME_OVER, OnGameOver);
-        dispatcher.AddListener(EventList.BRICK_DROPPED, OnBrickDropped);
-        dispatcher.AddListener(EventList.SPAWN_RHINO, OnSpawnRhino);
-        dispatcher.AddListener(EventList.OPPONENT_LOOSE, OnLoose);
+        dispatcher.AddListener(GameEvents.GAME_OVER, OnGameOver);
+        dispatcher.AddListener(GameEvents.BRICK_DROPPED, OnBrickDropped);
+        dispatcher.AddListener(GameEvents.SPAWN_RHINO, OnSpawnRhino);
+        dispatcher.AddListener(GameEvents.OPPONENT_LOOSE, OnLoose);
 
         view.dispatcher.AddListener(RabbitView.MOUSE_DOWN, OnMouseDown);
 
@@ -25,7 +25,7 @@ public class RabbitMediator : EventMediator
 
     private void OnMouseDown()
     {
-        dispatcher.Dispatch(EventList.OPPONENT_CLICKED);
+        dispatcher.Dispatch(GameEvents.OPPONENT_CLICKED);
     }
 
     void OnBrickDropped(IEvent evt)
@@ -36,7 +36,7 @@ public class RabbitMediator : EventMediator
         {
             // Stops any running rabbit before a new one is placed.
             view.OnGameOver();
-            dispatcher.Dispatch(EventList.SHOW_INTRO, UI.RABBIT);
+            dispatcher.Dispatch(GameEvents.SHOW_INTRO, IntrosView.RABBIT);
             // Same placement as the elephant: the brick's height minus CHARACTER_OFFSET.
             Vector3 targetPos = new Vector3(view.transform.position.x, brick.transform.position.y - ConfigService.CHARACTER_OFFSET, view.transform.position.z);
             view.Activate(targetPos, brick.isLeft);
@@ -72,9 +72,9 @@ public class RabbitMediator : EventMediator
 
 	void OnDestroy()
 	{
-        dispatcher.RemoveListener(EventList.GAME_OVER, OnGameOver);
-        dispatcher.RemoveListener(EventList.BRICK_DROPPED, OnBrickDropped);
-        dispatcher.RemoveListener(EventList.SPAWN_RHINO, OnSpawnRhino);
-        dispatcher.RemoveListener(EventList.OPPONENT_LOOSE, OnLoose);
+        dispatcher.RemoveListener(GameEvents.GAME_OVER, OnGameOver);
+        dispatcher.RemoveListener(GameEvents.BRICK_DROPPED, OnBrickDropped);
+        dispatcher.RemoveListener(GameEvents.SPAWN_RHINO, OnSpawnRhino);
+        dispatcher.RemoveListener(GameEvents.OPPONENT_LOOSE, OnLoose);
 	}
 }

@@ -14,22 +14,22 @@ public class RhinoHeroMediator : EventMediator
 	public override void OnRegister ()
 	{
 		base.OnRegister ();
-		dispatcher.AddListener( GameEvent.GAME_OVER, OnGameOver );
-		dispatcher.AddListener( GameEvent.SPAWN_RHINO, OnSpawnRhino );
-		dispatcher.AddListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.AddListener( GameEvents.GAME_OVER, OnGameOver );
+		dispatcher.AddListener( GameEvents.SPAWN_RHINO, OnSpawnRhino );
+		dispatcher.AddListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
 		view.dispatcher.AddListener( RhinoHeroView.WIN, OnRhinoWin );
 		view.dispatcher.AddListener( RhinoHeroView.FLYAWAY, OnFlyAway );
 	}
 
 	private void OnRhinoWin ()
 	{
-		dispatcher.Dispatch( GameEvent.OPPONENT_LOOSE );
+		dispatcher.Dispatch( GameEvents.OPPONENT_LOOSE );
 	}
 
 	private void OnFlyAway ()
 	{
 		isOpponentPresent = true;
-		dispatcher.Dispatch( GameEvent.CAMERA_ZOOM_DEFAULT );
+		dispatcher.Dispatch( GameEvents.CAMERA_ZOOM_DEFAULT );
 	}
 		
 	private void OnGameOver ()
@@ -89,9 +89,9 @@ public class RhinoHeroMediator : EventMediator
 
 	private void OnDestroy ()
 	{
-		dispatcher.RemoveListener( GameEvent.GAME_OVER, OnGameOver );
-		dispatcher.RemoveListener( GameEvent.SPAWN_RHINO, OnSpawnRhino );
-		dispatcher.RemoveListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.RemoveListener( GameEvents.GAME_OVER, OnGameOver );
+		dispatcher.RemoveListener( GameEvents.SPAWN_RHINO, OnSpawnRhino );
+		dispatcher.RemoveListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
 		view.dispatcher.RemoveListener( RhinoHeroView.WIN, OnRhinoWin );
 		view.dispatcher.RemoveListener( RhinoHeroView.FLYAWAY, OnFlyAway );
 	}

@@ -10,10 +10,10 @@ public class UfoMediator : EventMediator
 	public override void OnRegister ()
 	{
 		base.OnRegister ();
-		dispatcher.AddListener( GameEvent.GAME_OVER, OnGameOver );
-		dispatcher.AddListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
-		dispatcher.AddListener( GameEvent.SPAWN_RHINO, OnSpawnRhino );
-		dispatcher.AddListener( GameEvent.OPPONENT_LOOSE, OnLoose );
+		dispatcher.AddListener( GameEvents.GAME_OVER, OnGameOver );
+		dispatcher.AddListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.AddListener( GameEvents.SPAWN_RHINO, OnSpawnRhino );
+		dispatcher.AddListener( GameEvents.OPPONENT_LOOSE, OnLoose );
 		view.dispatcher.AddListener( UfoView.MOUSE_DOWN, OnMouseDown );
 
 		view.Hide ();
@@ -21,7 +21,7 @@ public class UfoMediator : EventMediator
 
 	private void OnMouseDown ()
 	{
-		dispatcher.Dispatch (GameEvent.OPPONENT_CLICKED);
+		dispatcher.Dispatch (GameEvents.OPPONENT_CLICKED);
 	}
 
 	void OnBrickDropped(IEvent evt)
@@ -32,7 +32,7 @@ public class UfoMediator : EventMediator
 			// Any earlier UFO is cleared before a new one is placed, and also when a different
 			// opponent type drops.
 			view.OnGameOver ();
-			dispatcher.Dispatch(GameEvent.SHOW_INTRO,"UFO");
+			dispatcher.Dispatch(GameEvents.SHOW_INTRO,"UFO");
 
 			// The UFO takes the view's own x and z and sits CHARACTER_OFFSET below the triggering
 			// brick.
@@ -69,9 +69,9 @@ public class UfoMediator : EventMediator
 
 	private void OnDestroy ()
 	{
-		dispatcher.RemoveListener( GameEvent.GAME_OVER, OnGameOver );
-		dispatcher.RemoveListener( GameEvent.BRICK_DROPPED, OnBrickDropped );
-		dispatcher.RemoveListener( GameEvent.SPAWN_RHINO, OnSpawnRhino );
-		dispatcher.RemoveListener( GameEvent.OPPONENT_LOOSE, OnLoose );
+		dispatcher.RemoveListener( GameEvents.GAME_OVER, OnGameOver );
+		dispatcher.RemoveListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.RemoveListener( GameEvents.SPAWN_RHINO, OnSpawnRhino );
+		dispatcher.RemoveListener( GameEvents.OPPONENT_LOOSE, OnLoose );
 	}
 }
