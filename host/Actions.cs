@@ -6,6 +6,7 @@ using System.Linq;
 using Lean;
 using LitJson;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using strange.extensions.mediation.impl;

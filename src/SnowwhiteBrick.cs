@@ -23,9 +23,7 @@ public class SnowwhiteBrick : Brick
 
 			animationState = (random < SPECIAL_ANIMATION_PROBABILITY) ? "special" : "idle";
 
-			// The integer Range excludes its upper bound, so the last dwarf in the array is never
-			// chosen.
-			var dwarfAnimation = dwarfAnimations[Random.Range(0, dwarfAnimations.Length - 1)];
+			var dwarfAnimation = dwarfAnimations[Random.Range(0, dwarfAnimations.Length)];
 
 			dwarfAnimation.skeleton.SetToSetupPose();
 			dwarfAnimation.state.AddAnimation(0, animationState, false, 0);
