@@ -15,6 +15,7 @@ public static class Actions
 {
 	/// <summary>What each dropdown's change calls, as the scene wires it.</summary>
 	public static readonly Dictionary<Dropdown, Action> dropdowns = new Dictionary<Dropdown, Action>();
+	static Vector2 finger;
 
 	public static void Do(string line)
 	{
@@ -43,11 +44,12 @@ public static class Actions
 				dropdowns[dropdown]();
 				break;
 			case "down":
-				LeanTouch.Down(Point(words));
+				finger = Point(words);
+				LeanTouch.Down(finger);
 				break;
 			case "drag":
-				LeanTouch.Drag(Point(words));
-				break;
+				Drag(Point(words));
+				return;
 			case "up":
 				LeanTouch.Up();
 				break;
@@ -75,6 +77,19 @@ public static class Actions
 				return;
 		}
 		EngineLoop.Step();
+	}
+
+	/// <summary>The finger moves there at most 30 pixels a frame, as a hand would.</summary>
+	static void Drag(Vector2 to)
+	{
+		Vector2 from = finger;
+		int steps = Math.Max(1, (int)Math.Ceiling(Vector3.Distance(from, to) / 30));
+		for (int i = 1; i <= steps; i++)
+		{
+			finger = from + (to - from) * ((float)i / steps);
+			LeanTouch.Drag(finger);
+			EngineLoop.Step();
+		}
 	}
 
 	public static void Run(float seconds)

@@ -329,7 +329,7 @@ public static class Scenes
 		view.price = Obj("price", root);
 		view.sadSmiley = Obj("sadSmiley", root);
 		var lotteryCamera = Add<Camera>(root, "LotteryCamera");
-		view.maskCamera = Add<RenderMaskTexture>(root, "maskCamera");
+		view.maskCamera = Obj("LotteryMaskCamera", null, 100, 0).AddComponent<RenderMaskTexture>();
 		view.maskCamera.gameObject.AddComponent<Camera>();
 		view.pool = Add<ParticlePool>(root, "pool");
 		view.pool.transform.localScale = new Vector3(0.01f, 0.01f, 1);

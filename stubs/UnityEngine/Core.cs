@@ -323,7 +323,7 @@ namespace UnityEngine
 				copy.name = source.name + "(Clone)";
 				foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
 					foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-						if (!field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+						if ((field.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(field.FieldType))
 							field.SetValue(pair.Value, Map(field.GetValue(pair.Key), map));
 				foreach (GameObject g in Tree(copy)) g.scene = scene;
 			}
@@ -382,6 +382,9 @@ namespace UnityEngine
 				foreach (GameObject g in Tree(child.gameObject)) yield return g;
 		}
 
+		static IEnumerable<GameObject> ChildrenFirst(GameObject root) =>
+			root.transform.children.ToList().SelectMany(child => ChildrenFirst(child.gameObject)).Append(root);
+
 		/// <summary>Awake and enabled behaviours of active objects in loaded scenes.</summary>
 		internal static List<MonoBehaviour> Live() =>
 			objects.Where(g => g.inWorld && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>())
@@ -433,10 +436,11 @@ namespace UnityEngine
 			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
 		}
 
-		/// <summary>Awake and OnEnable for the object's tree, as far as it stays active.</summary>
+		/// <summary>Awake and OnEnable for the object's tree, children before their parent, as far
+		/// as it stays active.</summary>
 		internal static void Wake(GameObject root)
 		{
-			foreach (GameObject g in Tree(root).ToList())
+			foreach (GameObject g in ChildrenFirst(root).ToList())
 			{
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
 				{
