@@ -29,6 +29,7 @@ namespace DG.Tweening
 		static DOTween()
 		{
 			EngineLoop.AfterUpdate += Update;
+			EngineLoop.Resetting += running.Clear;
 		}
 
 		public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration) =>

@@ -33,6 +33,11 @@ namespace Lean
 				pendingDelta = Vector2.zero;
 			};
 			EngineLoop.AfterFrame += () => DragDelta = Vector2.zero;
+			EngineLoop.Resetting += () =>
+			{
+				pendingDelta = Vector2.zero;
+				OnFingerDown = OnFingerDrag = OnFingerUp = null;
+			};
 		}
 
 		/// <summary>Stand-in only: the finger touches the screen at this point.</summary>

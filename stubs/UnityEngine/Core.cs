@@ -229,7 +229,7 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 1f / 60;
 
-		internal static event Action BeforeUpdate, AfterUpdate, AfterFrame;
+		internal static event Action BeforeUpdate, AfterUpdate, AfterFrame, Resetting;
 
 		/// <summary>Runs one frame: scene loads, Start, FixedUpdate and physics, Update,
 		/// coroutines, tweens, end-of-frame coroutines and destroys.</summary>
@@ -295,6 +295,7 @@ namespace UnityEngine
 			Application.quitRequested = false;
 			Physics2D.Clear();
 			Resources.Clear();
+			Resetting?.Invoke();
 		}
 	}
 
