@@ -106,6 +106,7 @@ public static class Actions
 		Console.WriteLine("scenes: " + string.Join(", ", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name)));
 		Console.WriteLine("views: " + string.Join(", ", Object.FindObjectsOfType<View>().Select(v => v.GetType().Name)));
 		Console.WriteLine("texts: " + string.Join(", ", Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.name + "=\"" + t.text + "\"")));
+		Console.WriteLine("dropdowns: " + string.Join(", ", Object.FindObjectsOfType<Dropdown>().Select(d => d.name + "=" + d.value)));
 		Console.WriteLine("sounds: " + string.Join(", ", Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).Select(a => a.name)));
 		Console.WriteLine("time: " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s, timeScale " + Time.timeScale + ", volume " + AudioListener.volume);
 		Console.WriteLine("GameModel: " + JsonMapper.ToJson(Singleton.Get<GameModel>()));

@@ -189,6 +189,7 @@ public static class Scenes
 
 		var highscore = Obj("Highscore").AddComponent<HighscoreView>();
 		highscore.confetti = Particles(highscore.gameObject, "confetti");
+		highscore.confetti.gameObject.SetActive(false);
 		highscore.swag = Obj("swag", highscore.gameObject);
 		highscore.yeahSound = Sound(highscore.gameObject, "yeahSound");
 
@@ -318,10 +319,10 @@ public static class Scenes
 		return root;
 	}
 
-	/// <summary>The scratch card sits apart at x 100 with a camera of its own.</summary>
+	/// <summary>The scratch card sits apart at (300, 300) with a camera of its own.</summary>
 	static void Lottery()
 	{
-		GameObject root = Obj("Lottery", null, 100, 0);
+		GameObject root = Obj("Lottery", null, 300, 300);
 		var view = root.AddComponent<LotteryView>();
 		root.AddComponent<Animator>();
 		view.scratchArea = Obj("scratchArea", root);
@@ -329,7 +330,7 @@ public static class Scenes
 		view.price = Obj("price", root);
 		view.sadSmiley = Obj("sadSmiley", root);
 		var lotteryCamera = Add<Camera>(root, "LotteryCamera");
-		view.maskCamera = Obj("LotteryMaskCamera", null, 100, 0).AddComponent<RenderMaskTexture>();
+		view.maskCamera = Obj("LotteryMaskCamera", null, 300, 300).AddComponent<RenderMaskTexture>();
 		view.maskCamera.gameObject.AddComponent<Camera>();
 		view.pool = Add<ParticlePool>(root, "pool");
 		view.pool.transform.localScale = new Vector3(0.01f, 0.01f, 1);
@@ -338,6 +339,7 @@ public static class Scenes
 		view.rewardEffects.part_1 = Particles(view.rewardEffects.gameObject, "part1");
 		view.rewardEffects.part_2 = Particles(view.rewardEffects.gameObject, "part2");
 		view.confetti = Particles(root, "confetti");
+		view.confetti.gameObject.SetActive(false);
 		view.winSound = Sound(root, "winSound", 1);
 		view.looseSound = Sound(root, "looseSound", 1);
 		view.appearSound = Sound(root, "appearSound");
