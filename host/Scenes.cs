@@ -102,15 +102,16 @@ public static class Scenes
 	static void Rewards()
 	{
 		Check();
-		GameObject root = Obj("Rewards");
-		Label(root, "title", "rewards");
-		List<string> ids = Prefabs.BrickIds();
+		// The tutorial brick is no reward: its TutorialBrickView needs the game's camera.
+		List<string> ids = Prefabs.BrickIds().FindAll(id => !id.Contains("tutorial"));
 		for (int i = 0; i < ids.Count; i++)
 		{
 			var tower = (GameObject)Object.Instantiate(Resources.Load("Bricks/" + ids[i]));
 			tower.name = ids[i];
 			tower.transform.position = new Vector3(i % 3 * 4 - 4, i / 3 * 5 + 2, 0);
 		}
+		GameObject root = Obj("Rewards");
+		Label(root, "title", "rewards");
 		var view = root.AddComponent<RewardsTowerView>();
 		view.cam = Add<Camera>(root, "RewardCamera", 0, 2.88f);
 		view.clickSound = Sound(root, "clickSound");

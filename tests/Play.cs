@@ -69,8 +69,12 @@ public abstract class Play : IDisposable
 		Do("click play", "run 1");
 	}
 
-	protected static void Table(ConfigService config, params string[] bricks) =>
+	/// <summary>Sets the bricks table to these ids (weight 1, level 1, no reward) and empties the tutorial table.</summary>
+	protected static void Table(ConfigService config, params string[] bricks)
+	{
 		config.bricks = Rows(string.Join(",", bricks.Select(b => "{\"id\":\"" + b + "\",\"probability\":1,\"unlock_level\":1,\"reward_at\":0}")));
+		config.tutorial = Rows("");
+	}
 
 	protected static ConfigService Config => Object.FindObjectOfType<DispenserView>().config;
 
@@ -88,6 +92,12 @@ public abstract class Play : IDisposable
 		Do("down 1000 1500", "drag 0 1500", "drag 540 1500");
 		for (int y = 1470; !brick.isDown && y > -3000; y -= 30) Do(y > 0 ? "drag 540 " + y : "run 0.05");
 		Do("up", "run 0.1");
+	}
+
+	/// <summary>Runs tenths of seconds until done, at most the given seconds.</summary>
+	protected static void RunUntil(Func<bool> done, float seconds = 20)
+	{
+		for (int i = 0; i < seconds * 10 && !done(); i++) Do("run 0.1");
 	}
 
 	protected static List<string> Scenes => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToList();
