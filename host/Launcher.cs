@@ -9,6 +9,10 @@ public static class Launcher
 	{
 		EngineLoop.Reset();
 		Singleton.ResetAll();
+		// The project's layer collision matrix: the scratch card's pieces (layer 9) meet neither each
+		// other nor bricks (layer 8), such as the prize on the card.
+		Physics2D.IgnoreLayerCollision(9, 9);
+		Physics2D.IgnoreLayerCollision(8, 9);
 		Scenes.Register();
 		Prefabs.Register();
 		for (int i = 0; i < scenes.Length; i++)

@@ -86,6 +86,7 @@ public static class Prefabs
 	/// <summary>One piece of the scratch card's cover.</summary>
 	public static GameObject ScratchPiece() => EngineLoop.BuildPrefab("piece", root =>
 	{
+		root.layer = 9;
 		root.transform.localScale = new Vector3(0.2f, 0.2f, 1);
 		root.AddComponent<SpriteRenderer>();
 		root.AddComponent<Rigidbody2D>().gravityScale = 0;

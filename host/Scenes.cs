@@ -352,8 +352,9 @@ public static class Scenes
 
 		var brush = Add<BrushController>(root, "scratcher");
 		brush.cam = lotteryCamera;
-		brush.brush = Obj("brush", root);
+		brush.brush = Obj("brush", root, 0, -8);
 		brush.brush.tag = "Brush";
+		brush.brush.layer = 10;
 		brush.brush.AddComponent<Rigidbody2D>().isKinematic = true;
 		brush.brush.AddComponent<CircleCollider2D>().radius = 1.2f;
 		brush.particles = Particles(brush.gameObject, "particles");

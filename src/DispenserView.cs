@@ -201,7 +201,7 @@ public class DispenserView : View
 		// check normal contents
 		if (IsSpecialBrick(brickId)) {
 			// max 9 since mincontent distance - so dont overcheck !
-			for (int stop = Mathf.Max (bricks.Count - MIN_SPECIAL_BRICK_DISTANCE, 0), i = bricks.Count - 1; i > stop; i--) {
+			for (int stop = Mathf.Max (bricks.Count - MIN_SPECIAL_BRICK_DISTANCE, 0), i = bricks.Count - 1; i >= stop; i--) {
 				if (bricks [i] != null) {
 
 					// Names of instantiated bricks carry the resource name, which is what the
@@ -214,7 +214,7 @@ public class DispenserView : View
 				}
 			}
 		} else if (brickId.Contains ("tresor")) {
-			for (int stop = Mathf.Max (bricks.Count - MIN_TRESOR_DISTANCE, 0), i = bricks.Count - 1; i > stop; i--) {
+			for (int stop = Mathf.Max (bricks.Count - MIN_TRESOR_DISTANCE, 0), i = bricks.Count - 1; i >= stop; i--) {
 				if (bricks [i] != null) {
 					currentlyIterating = bricks [i].name;
 					if (currentlyIterating.Contains ("tresor")) {

@@ -28,13 +28,13 @@ public class IntrosMediator : EventMediator
         // Each intro is shown only once per user, and the save happens before display. During a
         // first rhino session a rabbit request shows the rhino intro instead and stores the rhino
         // id.
+        if (userState.isFirstSessionRhino && id == IntrosView.RABBIT)
+        {
+            id = IntrosView.RHINO;
+        }
+
         if (!userState.unlockedIntroIds.Contains(id))
         {
-            if (userState.isFirstSessionRhino && id == IntrosView.RABBIT)
-            {
-                id = IntrosView.RHINO;
-            }
-
             userState.unlockedIntroIds.Add(id);
             storage.Save(userState);
 

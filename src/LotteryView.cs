@@ -78,6 +78,7 @@ public class LotteryView : View
 				sadSmiley.SetActive (false);
 			} else {
 				Debug.LogWarning ("Loose, out of bricks ");
+				win = false;
 			}
 		} else {
 			Debug.LogWarning ("Loose");

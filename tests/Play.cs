@@ -14,8 +14,8 @@ using Object = UnityEngine.Object;
 /// <summary>A clean world per test: a fresh save folder, captured output, the host's start and actions.</summary>
 public abstract class Play : IDisposable
 {
-	public static readonly string[] IntroIds = { "RABBIT", "UFO", "STICKY", "HEAVY", "ICE", "BABY_RHINO", "ELEPHANT", "RHINO", "RHINO_BUTTON" };
-	public static readonly string[] StartBricks = { "2x1_brick", "2x2_box", "3x1_plank", "1x1_cube", "3x1_tutorial", "2x1_heavy", "2x1_slippery", "2x1_sticky", "3x3_tresor_rabbit", "2x2_tresor_ufo", "3x2_tresor_elephant" };
+	protected static readonly string[] IntroIds = { "RABBIT", "UFO", "STICKY", "HEAVY", "ICE", "BABY_RHINO", "ELEPHANT", "RHINO", "RHINO_BUTTON" };
+	protected static readonly string[] StartBricks = { "2x1_brick", "2x2_box", "3x1_plank", "1x1_cube", "3x1_tutorial", "2x1_heavy", "2x1_slippery", "2x1_sticky", "3x3_tresor_rabbit", "2x2_tresor_ufo", "3x2_tresor_elephant" };
 
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
@@ -74,6 +74,21 @@ public abstract class Play : IDisposable
 	{
 		config.bricks = Rows(string.Join(",", bricks.Select(b => "{\"id\":\"" + b + "\",\"probability\":1,\"unlock_level\":1,\"reward_at\":0}")));
 		config.tutorial = Rows("");
+	}
+
+	protected static JsonData[] ShippedBricks => JsonMapper.ToObject<JsonData[]>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "config", "bricks.json")));
+
+	/// <summary>Scratches the whole screen in rows until the card is revealed (ten rows at most).</summary>
+	protected static void Scratch()
+	{
+		Do("down 0 100");
+		for (int i = 0; i < 10 && Active("scratchArea"); i++)
+		{
+			string y = " " + (100 + i % 8 * 250);
+			Do(i % 2 == 0 ? "drag 0" + y : "drag 1080" + y, i % 2 == 0 ? "drag 1080" + y : "drag 0" + y);
+		}
+		Do("up");
+		RunUntil(() => !Active("scratchArea"), 1);
 	}
 
 	protected static ConfigService Config => Object.FindObjectOfType<DispenserView>().config;

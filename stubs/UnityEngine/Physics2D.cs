@@ -100,7 +100,29 @@ namespace UnityEngine
 
 		static float Overlap(float minA, float maxA, float minB, float maxB) => Math.Min(maxA, maxB) - Math.Max(minA, minB);
 
-		internal static void Clear() => contacts.Clear();
+		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		/// <summary>The project's layer collision matrix: colliders on these layers don't meet.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+			else ignoredLayers.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+		}
+
+		internal static void Clear()
+		{
+			contacts.Clear();
+			ignoredLayers.Clear();
+		}
+
+		/// <summary>A collider as one step sees it.</summary>
+		class Shape
+		{
+			internal Collider2D collider;
+			internal Rigidbody2D body;
+			internal bool dynamic;
+			internal Bounds bounds;
+		}
 
 		/// <summary>Moves the bodies, pushes dynamic ones out of what they overlap and sends the messages
 		/// of the contacts that began or ended.</summary>
@@ -117,43 +139,50 @@ namespace UnityEngine
 				if (body.dynamic) body.velocity = body.velocity + new Vector2(0, Gravity * body.gravityScale * dt);
 				body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);
 			}
-			List<Collider2D> colliders = Colliders().OrderBy(c => c.bounds.min.y).ToList();
+			List<Shape> shapes = Colliders().Select(c => new Shape { collider = c, body = c.attachedRigidbody, bounds = c.bounds })
+				.OrderBy(s => s.bounds.min.y).ToList();
+			foreach (Shape shape in shapes) shape.dynamic = shape.body != null && shape.body.dynamic;
+			var pairs = new List<(Shape, Shape)>();
+			for (int i = 0; i < shapes.Count; i++)
+				for (int j = i + 1; j < shapes.Count; j++)
+					if (Meet(shapes[i], shapes[j])) pairs.Add((shapes[i], shapes[j]));
 			for (int pass = 0; pass < 4; pass++)
-				for (int i = 0; i < colliders.Count; i++)
-					for (int j = i + 1; j < colliders.Count; j++)
-						Separate(colliders[i], colliders[j]);
+				foreach ((Shape a, Shape b) in pairs) Separate(a, b);
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			var began = new List<(Collider2D, Collider2D)>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
-				{
-					Collider2D a = colliders[i].id < colliders[j].id ? colliders[i] : colliders[j], b = a == colliders[i] ? colliders[j] : colliders[i];
-					if (!Touching(a, b)) continue;
-					now.Add((a, b));
-					if (!contacts.Contains((a, b))) began.Add((a, b));
-				}
+			foreach ((Shape s1, Shape s2) in pairs)
+			{
+				(Shape a, Shape b) = s1.collider.id < s2.collider.id ? (s1, s2) : (s2, s1);
+				if (!Touching(a, b)) continue;
+				now.Add((a.collider, b.collider));
+				if (!contacts.Contains((a.collider, b.collider))) began.Add((a.collider, b.collider));
+			}
 			List<(Collider2D, Collider2D)> ended = contacts.Where(p => !now.Contains(p)).ToList();
 			contacts = now;
 			foreach ((Collider2D a, Collider2D b) in began) Send(a, b, "Enter");
 			foreach ((Collider2D a, Collider2D b) in ended) Send(a, b, "Exit");
 		}
 
-		static bool Touching(Collider2D a, Collider2D b)
+		/// <summary>Whether two colliders can touch at all: other bodies, layers that meet, a body on a trigger's
+		/// side or a dynamic body on a solid pair's side.</summary>
+		static bool Meet(Shape a, Shape b)
 		{
-			Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
-			if (bodyA == bodyB) return false;
-			Bounds A = a.bounds, B = b.bounds;
-			float x = Overlap(A.min.x, A.max.x, B.min.x, B.max.x), y = Overlap(A.min.y, A.max.y, B.min.y, B.max.y);
-			if (a.isTrigger || b.isTrigger) return x > 0 && y > 0;
-			return (bodyA != null && bodyA.dynamic || bodyB != null && bodyB.dynamic) && x > -Touch && y > -Touch;
+			int layerA = a.collider.gameObject.layer, layerB = b.collider.gameObject.layer;
+			if (a.body == b.body || ignoredLayers.Contains((Math.Min(layerA, layerB), Math.Max(layerA, layerB)))) return false;
+			if (a.collider.isTrigger || b.collider.isTrigger) return a.body != null || b.body != null;
+			return a.dynamic || b.dynamic;
 		}
 
-		static void Separate(Collider2D a, Collider2D b)
+		static bool Touching(Shape a, Shape b)
 		{
-			if (a.isTrigger || b.isTrigger || a.destroyed || b.destroyed) return;
-			Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
-			bool dynamicA = bodyA != null && bodyA.dynamic, dynamicB = bodyB != null && bodyB.dynamic;
-			if (bodyA == bodyB || !dynamicA && !dynamicB) return;
+			float x = Overlap(a.bounds.min.x, a.bounds.max.x, b.bounds.min.x, b.bounds.max.x), y = Overlap(a.bounds.min.y, a.bounds.max.y, b.bounds.min.y, b.bounds.max.y);
+			if (a.collider.isTrigger || b.collider.isTrigger) return x > 0 && y > 0;
+			return x > -Touch && y > -Touch;
+		}
+
+		static void Separate(Shape a, Shape b)
+		{
+			if (a.collider.isTrigger || b.collider.isTrigger) return;
 			Bounds A = a.bounds, B = b.bounds;
 			float x = Overlap(A.min.x, A.max.x, B.min.x, B.max.x), y = Overlap(A.min.y, A.max.y, B.min.y, B.max.y);
 			if (x <= 0 || y <= 0) return;
@@ -161,24 +190,26 @@ namespace UnityEngine
 			bool aFirst = vertical ? A.center.y >= B.center.y : A.center.x >= B.center.x;
 			Vector2 axis = vertical ? new Vector2(0, 1) : new Vector2(1, 0);
 			float depth = vertical ? y : x;
-			if (dynamicA && dynamicB && vertical)
+			if (a.dynamic && b.dynamic && vertical)
 			{
-				if (aFirst) Push(bodyA, axis * depth);
-				else Push(bodyB, axis * depth);
+				if (aFirst) Push(a, axis * depth);
+				else Push(b, axis * depth);
 			}
-			else if (dynamicA && dynamicB)
+			else if (a.dynamic && b.dynamic)
 			{
-				Push(bodyA, axis * (aFirst ? depth / 2 : -depth / 2));
-				Push(bodyB, axis * (aFirst ? -depth / 2 : depth / 2));
+				Push(a, axis * (aFirst ? depth / 2 : -depth / 2));
+				Push(b, axis * (aFirst ? -depth / 2 : depth / 2));
 			}
-			else if (dynamicA) Push(bodyA, axis * (aFirst ? depth : -depth));
-			else Push(bodyB, axis * (aFirst ? -depth : depth));
+			else if (a.dynamic) Push(a, axis * (aFirst ? depth : -depth));
+			else Push(b, axis * (aFirst ? -depth : depth));
 		}
 
 		/// <summary>Moves the body out and stops its motion into the contact; resting on top stops it.</summary>
-		static void Push(Rigidbody2D body, Vector2 move)
+		static void Push(Shape shape, Vector2 move)
 		{
+			Rigidbody2D body = shape.body;
 			body.transform.position = body.transform.position + (Vector3)move;
+			shape.bounds.center = shape.bounds.center + (Vector3)move;
 			Vector2 v = body.velocity;
 			if (move.y > 0 && v.y < 0) v = Vector2.zero;
 			if (move.y < 0 && v.y > 0) v.y = 0;
