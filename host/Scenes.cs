@@ -339,6 +339,7 @@ public static class Scenes
 		view.rewardEffects = Add<RubberReward>(root, "rewardEffects");
 		view.rewardEffects.part_1 = Particles(view.rewardEffects.gameObject, "part1");
 		view.rewardEffects.part_2 = Particles(view.rewardEffects.gameObject, "part2");
+		view.rewardEffects.rewardView = view.sadSmiley;
 		view.confetti = Particles(root, "confetti");
 		view.confetti.gameObject.SetActive(false);
 		view.winSound = Sound(root, "winSound", 1);

@@ -32,8 +32,6 @@ public class IntrosView : View
     public AudioSource swooshSound;
 
 
-    private string id;
-
     private List<DOTweenAnimation> currentActives = new List<DOTweenAnimation>();
     
     public void Init()
@@ -43,13 +41,11 @@ public class IntrosView : View
 
     public void OnShowIntro(string id)
     {
-        // The coroutine reads id only after its first wait, so assigning id after starting it
-        // still works. WaitForSeconds uses scaled time.
-        StartCoroutine(ShowIntro());
-        this.id = id;
+        // WaitForSeconds uses scaled time.
+        StartCoroutine(ShowIntro(id));
     }
 
-    IEnumerator ShowIntro()
+    IEnumerator ShowIntro(string id)
     {
         swooshSound.Play();
         yield return new WaitForSeconds(0.2f);
@@ -103,8 +99,7 @@ public class IntrosView : View
         yield return new WaitForSeconds(0.1f);
         Time.timeScale = 0.0f;
 
-        // Adds a listener for each intro shown; OnClose removes only one of them once the stack is
-        // empty.
+        // Adds a listener for each intro shown; OnClose removes all of them once the stack is empty.
         closeButton.onClick.AddListener(OnClose);
     }
 

@@ -189,6 +189,7 @@ public class Rules : Play
 		Assert.True(lottery.looseSound.isPlaying);
 		Assert.False(lottery.winSound.isPlaying);
 		Assert.False(Active("confetti"));
+		Assert.DoesNotContain("Exception", Log);
 	}
 
 	[Fact]
@@ -204,5 +205,25 @@ public class Rules : Play
 		Do("run 1");
 		Assert.Equal(1, UnityEngine.Time.timeScale);
 		Assert.Equal(new[] { "RHINO" }, Saved.unlockedIntroIds);
+	}
+
+	[Fact]
+	public void IntrosAskedForInOneFrameEachShowAndALaterIntroClosesCleanly()
+	{
+		UserState user = Returning();
+		user.isFirstSessionRhino = true;
+		user.unlockedIntroIds.Clear();
+		Game(user, "3x3_tresor_rabbit");
+		Table(Config, "2x1_heavy");
+		Drop();
+		Do("run 2.5");
+		Assert.True(Active("intro_rhino") && Active("intro_heavy"));
+		Do("click close");
+		Assert.False(Active("intro_rhino") || Active("intro_heavy"));
+		Assert.Equal(1, UnityEngine.Time.timeScale);
+		Do("tap Milestone", "run 2.5", "click close", "run 0.5");
+		Assert.False(Active("intro_babyRhino"));
+		Assert.Equal(1, UnityEngine.Time.timeScale);
+		Assert.DoesNotContain("Exception", Log);
 	}
 }

@@ -106,11 +106,10 @@ namespace DG.Tweening
 
 	/// <summary>
 	/// Here a plain appear animation: the transform's scale grows from zero to the scale it had
-	/// when first played, over duration seconds.
+	/// when first played, over one second.
 	/// </summary>
 	public class DOTweenAnimation : MonoBehaviour
 	{
-		public float duration = 1;
 		[NonSerialized] Tweener appear;
 
 		/// <summary>Plays the animation on from where it is; the first call starts it from zero.</summary>
@@ -125,7 +124,7 @@ namespace DG.Tweening
 		{
 			if (appear == null)
 				appear = new ValueTweener<Vector3>(transform, () => transform.localScale, v => transform.localScale = v, transform.localScale,
-					duration, Vector3.Lerp) { autoKill = false };
+					1, Vector3.Lerp) { autoKill = false };
 			transform.localScale = Vector3.zero;
 			appear.Rewind();
 			appear.Play();

@@ -34,8 +34,9 @@ namespace DorteTroUtils
 	/// <summary>The cross-promotion banner of the more-apps popup.</summary>
 	public class CallaRio : MonoBehaviour
 	{
-		string locale;
-
-		public void SetLocale(string locale) => this.locale = locale;
+		/// <summary>The stand-in shows no banner, so the locale is not kept.</summary>
+		public void SetLocale(string locale)
+		{
+		}
 	}
 }

@@ -13,16 +13,9 @@ namespace Spine
 
 	public delegate void EventDelegate(AnimationState state, int trackIndex, Event e);
 
-	/// <summary>An event keyed in an animation. The stand-in's animations key one at their start,
-	/// named after the animation.</summary>
+	/// <summary>An event keyed in an animation. The stand-in's animations key one at their start.</summary>
 	public class Event
 	{
-		internal Event(string name)
-		{
-			Name = name;
-		}
-
-		public string Name { get; }
 	}
 
 	/// <summary>One animation set or queued on a track.</summary>
@@ -112,7 +105,7 @@ namespace Spine
 						if (entry.time < 0) break;
 						entry.started = true;
 						entry.RaiseStart(this, index);
-						Event?.Invoke(this, index, new Spine.Event(entry.animation));
+						Event?.Invoke(this, index, new Spine.Event());
 						if (!IsCurrent(index, entry)) continue;
 					}
 					if (Finish(index, entry, ref remaining)) continue;

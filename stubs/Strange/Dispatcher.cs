@@ -25,7 +25,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
 	public interface IEvent
 	{
 		object type { get; set; }
-		object target { get; set; }
 		object data { get; set; }
 	}
 
@@ -54,10 +53,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 		readonly List<Listener> listeners = new List<Listener>();
 		readonly CommandBinder commands;
 
-		public EventDispatcher() : this(null)
-		{
-		}
-
 		internal EventDispatcher(CommandBinder commands)
 		{
 			this.commands = commands;
@@ -72,7 +67,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 
 		public void Dispatch(object evt, object data)
 		{
-			IEvent payload = new Event { type = evt, target = this, data = data };
+			IEvent payload = new Event { type = evt, data = data };
 			commands?.Run(payload);
 			foreach (Listener listener in listeners.Where(l => Equals(l.evt, evt)).ToList())
 			{
@@ -94,7 +89,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 		class Event : IEvent
 		{
 			public object type { get; set; }
-			public object target { get; set; }
 			public object data { get; set; }
 		}
 	}

@@ -1,6 +1,5 @@
 // Stand-in for Unity's built-in components (UnityEngine): camera, renderers, materials, particles
 // and animator. Nothing is drawn; they keep the state the game sets and reads.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -38,9 +37,10 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		readonly Dictionary<(int, int), Color> pixels = new Dictionary<(int, int), Color>();
-
-		public void SetPixel(int x, int y, Color color) => pixels[(x, y)] = color;
+		/// <summary>Nothing is drawn, so the pixel is not kept.</summary>
+		public void SetPixel(int x, int y, Color color)
+		{
+		}
 
 		/// <summary>There is no GPU to upload to.</summary>
 		public void Apply()
@@ -50,11 +50,13 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 
-		public void SetFloat(int id, float value) => floats[id] = value;
+		/// <summary>Nothing is drawn, so the value is not kept.</summary>
+		public void SetFloat(int id, float value)
+		{
+		}
 	}
 
 	public class Renderer : Component
@@ -94,9 +96,9 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		/// <summary>The last trigger set; the stand-in plays no animation.</summary>
-		public string trigger;
-
-		public void SetTrigger(string name) => trigger = name;
+		/// <summary>The stand-in plays no animation.</summary>
+		public void SetTrigger(string name)
+		{
+		}
 	}
 }

@@ -58,7 +58,7 @@ namespace UnityEngine
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public T[] GetComponents<T>() => owner.GetComponents<T>();
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 	}
 
 	public class Behaviour : Component
@@ -143,8 +143,8 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-			Engine.Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+		public T[] GetComponentsInChildren<T>() =>
+			Engine.Tree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
 		public void SendMessage(string methodName, object value = null)
 		{
@@ -163,8 +163,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		/// <summary>Rotation is not modelled: LookAt and Rotate only keep these angles.</summary>
-		public Vector3 eulerAngles;
 
 		public Transform parent { get => parentTransform; set => SetParent(value); }
 		public int childCount => children.Count;
@@ -194,9 +192,14 @@ namespace UnityEngine
 			localScale = newParent == null ? worldScale : Divide(worldScale, newParent.lossyScale);
 		}
 
-		public void LookAt(Vector3 target) => eulerAngles = target - position;
+		/// <summary>Rotation is not modelled: LookAt and Rotate change nothing.</summary>
+		public void LookAt(Vector3 target)
+		{
+		}
 
-		public void Rotate(Vector3 angles) => eulerAngles = eulerAngles + angles;
+		public void Rotate(Vector3 angles)
+		{
+		}
 
 		static Vector3 Divide(Vector3 a, Vector3 b) =>
 			new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -344,7 +347,6 @@ namespace UnityEngine
 			map[source.transform] = copy.transform;
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localScale = source.transform.localScale;
-			copy.transform.eulerAngles = source.transform.eulerAngles;
 			if (parent != null) copy.transform.SetParent(parent, false);
 			foreach (Component c in source.components.Skip(1).Where(c => !c.destroyed))
 			{

@@ -38,7 +38,6 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
 	}
 
 	public struct Color
@@ -67,13 +66,11 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Infinity = float.PositiveInfinity;
-		public const float PI = (float)Math.PI;
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Min(float a, float b) => Math.Min(a, b);
 		public static int Min(int a, int b) => Math.Min(a, b);
 		public static float Abs(float f) => Math.Abs(f);
-		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
@@ -86,7 +83,7 @@ namespace UnityEngine
 		/// <summary>The upper bound is excluded.</summary>
 		public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 
-		/// <summary>Both bounds are included.</summary>
+		/// <summary>The lower bound is included, the upper bound is not.</summary>
 		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 
 		public static Vector2 insideUnitCircle

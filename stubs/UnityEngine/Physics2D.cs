@@ -29,7 +29,6 @@ namespace UnityEngine
 		static int count;
 		internal readonly int id = ++count;
 		public bool isTrigger;
-		public Vector2 offset;
 
 		public Rigidbody2D attachedRigidbody
 		{
@@ -48,8 +47,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 scale = transform.lossyScale;
-				Vector3 center = transform.position + Vector3.Scale(offset, scale);
-				return new Bounds(center, new Vector3(Math.Abs(Size().x * scale.x), Math.Abs(Size().y * scale.y), 0));
+				return new Bounds(transform.position, new Vector3(Math.Abs(Size().x * scale.x), Math.Abs(Size().y * scale.y), 0));
 			}
 		}
 	}
@@ -75,7 +73,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Rigidbody2D rigidbody { get; internal set; }
-		public Collider2D collider { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; }
 	}
 
@@ -103,11 +100,8 @@ namespace UnityEngine
 		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
 		/// <summary>The project's layer collision matrix: colliders on these layers don't meet.</summary>
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-		{
-			if (ignore) ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-			else ignoredLayers.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-		}
+		public static void IgnoreLayerCollision(int layer1, int layer2) =>
+			ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 
 		internal static void Clear()
 		{
@@ -235,7 +229,7 @@ namespace UnityEngine
 			float x = Overlap(A.min.x, A.max.x, B.min.x, B.max.x), y = Overlap(A.min.y, A.max.y, B.min.y, B.max.y);
 			Vector2 normal = y <= x ? new Vector2(0, A.center.y >= B.center.y ? 1 : -1) : new Vector2(A.center.x >= B.center.x ? 1 : -1, 0);
 			var point = new Vector2((Math.Max(A.min.x, B.min.x) + Math.Min(A.max.x, B.max.x)) / 2, (Math.Max(A.min.y, B.min.y) + Math.Min(A.max.y, B.max.y)) / 2);
-			return new Collision2D { gameObject = other.gameObject, collider = other, rigidbody = other.attachedRigidbody, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
+			return new Collision2D { gameObject = other.gameObject, rigidbody = other.attachedRigidbody, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } };
 		}
 
 		static bool InMask(Collider2D c, int layerMask) => (layerMask & (1 << c.gameObject.layer)) != 0;

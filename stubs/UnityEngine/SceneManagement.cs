@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public float progress;
 		public bool allowSceneActivation = true;
-		public bool isDone;
 	}
 }
 
@@ -74,11 +73,7 @@ namespace UnityEngine.SceneManagement
 				if (load.mode == LoadSceneMode.Single)
 					foreach (Scene s in scenes.ToList()) UnloadScene(s.name);
 				Load(load.name);
-				if (load.operation != null)
-				{
-					load.operation.progress = 1;
-					load.operation.isDone = true;
-				}
+				if (load.operation != null) load.operation.progress = 1;
 			}
 		}
 

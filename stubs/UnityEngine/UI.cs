@@ -12,7 +12,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction action) => listeners.Add(action);
-		public void RemoveListener(UnityAction action) => listeners.Remove(action);
+		public void RemoveListener(UnityAction action) => listeners.RemoveAll(action.Equals);
 
 		public void Invoke()
 		{
