@@ -52,5 +52,6 @@ public class BackgroundMusicMediator : EventMediator
 		dispatcher.RemoveListener( GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished );
 		dispatcher.RemoveListener( GameEvents.UPDATE_SCORE, OnUpdatedScore );
 		dispatcher.RemoveListener( GameEvents.BRICK_DROPPED, OnBrickDropped );
+		dispatcher.RemoveListener( GameEvents.OPPONENT_LOOSE, OnOpponentLoose );
 	}
 }

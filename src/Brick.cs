@@ -342,7 +342,10 @@ public class Brick : MonoBehaviour
 	public void ChangeToDumbBrick()
 	{
 		this.gameObject.AddComponent<RewardTower>();
-		this.ice.SetActive(false);
+		if (this.ice != null)
+		{
+			this.ice.SetActive(false);
+		}
 		this.rope.SetActive(false);
 		// DestroyImmediate removes the Brick right away, so Start and Update never run on a
 		// reward-scene brick.

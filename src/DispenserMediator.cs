@@ -85,8 +85,8 @@ public class DispenserMediator : EventMediator
 		dispatcher.RemoveListener (GameEvents.FREEZE_ALL, OnFreezeAll);
 		dispatcher.RemoveListener (GameEvents.SPAWN_RHINO, OnRhinoSpawned);
 		dispatcher.RemoveListener (GameEvents.GAME_OVER, OnGameOver);
-		// BRICK_CREATED is not removed here, so its listener stays on the view dispatcher.
 		view.dispatcher.RemoveListener (DispenserView.UPDATE_SCORE, OnUpdateScore);
 		view.dispatcher.RemoveListener (DispenserView.BRICK_DROPPED, OnBrickDropped);
+		view.dispatcher.RemoveListener (DispenserView.BRICK_CREATED, OnBrickCreated);
 	}
 }

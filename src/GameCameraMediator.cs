@@ -65,5 +65,6 @@ public class GameCameraMediator : EventMediator
 		dispatcher.RemoveListener (GameEvents.UPDATE_SCORE, OnScoreUpdate);
 		dispatcher.RemoveListener (GameEvents.GAME_OVER, OnGameOver);
 		dispatcher.RemoveListener (GameEvents.BRICK_DROPPED, OnBrickDropped);
+		dispatcher.RemoveListener (GameEvents.CAMERA_ZOOM_DEFAULT, OnCameraDefault);
 	}
 }

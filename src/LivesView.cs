@@ -28,7 +28,7 @@ public class LivesView : View {
 	{
 		for (int i = 0; i<hearts.Length; i++) {
 			Heart heart = hearts [i];
-			transform.DOMoveY (heart.transform.position.y + 300, 1f, false);
+			heart.transform.DOMoveY (heart.transform.position.y + 300, 1f, false);
 		}
 	}
 	

@@ -40,6 +40,7 @@ public class PauseView : View
 	public void Show ()
 	{
 		clickSound.Play ();
+		backButtonPressed = false;
 		gameObject.SetActive (true);
 		// A timeScale of 0 freezes the game behind the menu. Every exit below sets it back to 1.
 		Time.timeScale = 0;

@@ -173,12 +173,12 @@ public class Rabbit : MonoBehaviour
     {
         exhaustParticlesBroken.gameObject.SetActive(true);
         exhaustParticles.gameObject.SetActive(false);
+        // Ends the attack/idle loop first, so it cannot replace "loose" on track 0.
+        StopAllCoroutines();
         skeletonAnimation.state.SetAnimation(0, "loose", false).Complete += delegate (Spine.AnimationState state, int trackIndex, int loopCount)
         {
             skeletonAnimation.state.AddAnimation(0, "loose-out", true, 0);
-            // Ends the attack/idle loop only once "loose" completes, then resumes the path to its
-            // exit waypoints.
-            StopAllCoroutines();
+            // Resumes the path to its exit waypoints once "loose" completes.
             pathTween.DOPlay();
         };
     }

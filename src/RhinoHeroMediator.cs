@@ -28,7 +28,7 @@ public class RhinoHeroMediator : EventMediator
 
 	private void OnFlyAway ()
 	{
-		isOpponentPresent = true;
+		isOpponentPresent = false;
 		dispatcher.Dispatch( GameEvents.CAMERA_ZOOM_DEFAULT );
 	}
 		

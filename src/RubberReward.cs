@@ -9,7 +9,7 @@ public class RubberReward : MonoBehaviour
     public ParticleSystem part_2;
     public GameObject rewardView;
 
-    private void Start()
+    private void Awake()
     {
         ParticleSystem.EmissionModule em_1 = part_1.emission;
         em_1.enabled = false;

@@ -23,7 +23,7 @@ public class SettingsView : View
 	/// The order must match the dropdown's options, because the selected index is used directly to
 	/// look up the locale.
 	/// </summary>
-	private List<string> languages = new List<string>() { "en", "de", "es", "fr", "it", "nl", "pt", "sv", "tr", "zh", "ru", "ja", "ko", "th", "th" };
+	private List<string> languages = new List<string>() { "en", "de", "es", "fr", "it", "nl", "pt", "sv", "tr", "zh", "ru", "ja", "ko", "th" };
 
 	void Update()
 	{

@@ -19,6 +19,7 @@ public class SimpleSlider : MonoBehaviour
 		set
 		{
 			_min = value;
+			range = max - min;
 			UpdateImages();
 		}
 	}
@@ -35,6 +36,7 @@ public class SimpleSlider : MonoBehaviour
 		set
 		{
 			_max = value;
+			range = max - min;
 			UpdateImages();
 		}
 	}
@@ -55,7 +57,7 @@ public class SimpleSlider : MonoBehaviour
 
 	private void Start()
 	{
-		// range is set only in Start, so later changes to min or max do not change the scale.
+		// The setters of min and max keep range up to date after this.
 		range = max - min;
 	}
 

@@ -155,6 +155,7 @@ public class StartMenuView : View
 			yield return new WaitForEndOfFrame();
 		}
         promoButton.OpenStore();
+		promoButton.OnClose -= OnClosePromo;
 		promoButton.OnClose += OnClosePromo;
 	}
 

@@ -19,7 +19,7 @@ public class TimedAutoDestroy : MonoBehaviour
 	/// </summary>
 	void FixedUpdate ()
 	{
-		if (Time.time > _killTimeStamp) {
+		if (_killTimeStamp >= 0 && Time.time > _killTimeStamp) {
 			Destroy (gameObject);
 		}
 	}

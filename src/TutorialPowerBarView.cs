@@ -9,6 +9,8 @@ public class TutorialPowerBarView : View {
     public GameObject finger;
     public GameObject shine;
 
+    private bool isPressAnimating;
+
     protected override void Awake() {
 		base.Awake();
 
@@ -17,12 +19,14 @@ public class TutorialPowerBarView : View {
     }
 
     private void Update() {
-        if( shine.activeInHierarchy && !finger.activeInHierarchy ) {
+        // PressAnimation restarts itself, so it is started only once.
+        if( shine.activeInHierarchy && !finger.activeInHierarchy && !isPressAnimating ) {
             ShowPressAnimation();
         }
     }
 
     public void ShowPressAnimation() {
+        isPressAnimating = true;
         StartCoroutine( PressAnimation() );
     }
 

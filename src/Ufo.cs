@@ -180,11 +180,11 @@ public class Ufo : MonoBehaviour
 	public void FlyAway ()
 	{
 		exhaustParticlesBroken.gameObject.SetActive (true);
-		// When "loose" completes, the coroutines are stopped and the path resumes toward waypoints
-		// 3 and 4, which play the exit and then Stop.
+		// The coroutines stop first, so the attack loop cannot replace "loose"; when it completes,
+		// the path resumes toward waypoints 3 and 4, which play the exit and then Stop.
+		StopAllCoroutines ();
 		skeletonAnimation.state.SetAnimation (0, "loose", false).Complete += delegate {
 			skeletonAnimation.state.AddAnimation(0,"loose-out",true,0);
-			StopAllCoroutines ();
 			pathTween.DOPlay ();
 		};
 	}

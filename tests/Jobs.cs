@@ -307,6 +307,8 @@ public class Jobs : Play
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Active("Pause"));
 		Assert.Contains(SceneNames.Game, Scenes);
+		Do("click pause", "key Escape", "run 0.1");
+		Assert.Equal(1, Time.timeScale);
 		Do("click pause", "click pauseHome", "run 0.5");
 		Assert.Equal(MenuScenes, Scenes);
 		Assert.Equal(1, Time.timeScale);
