@@ -11,7 +11,7 @@ public class CounterMediator : EventMediator
 	{
 		base.OnRegister ();
 		// The view's DEDUCT_LIFE is passed on to the global dispatcher under the same event name.
-		view.dispatcher.AddListener( GameEvents.DEDUCT_LIFE, OnGameOver );
+		view.dispatcher.AddListener( GameEvents.DEDUCT_LIFE, OnDeductLife );
 		dispatcher.AddListener( GameEvents.UPDATE_SCORE, OnUpdateScore );
 	}
 
@@ -21,7 +21,7 @@ public class CounterMediator : EventMediator
 		view.MoveDispenser (score);
 	}
 
-	void OnGameOver()
+	void OnDeductLife()
 	{
 		dispatcher.Dispatch (GameEvents.DEDUCT_LIFE);
 	}

@@ -14,7 +14,7 @@ public class ElevatorMediator : EventMediator
 		// GAME_OVER only shows the elevator; the rhino sequence starts when the camera zoom
 		// finishes.
 		dispatcher.AddListener (GameEvents.GAME_OVER, Activate);
-		dispatcher.AddListener (GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOver);
+		dispatcher.AddListener (GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished);
 		dispatcher.AddListener (GameEvents.COUNT_UP_DONE, OnCountupDone);
 
 		view.dispatcher.AddListener (ElevatorView.WAIT_FOR_SCORE, OnWaitForScore);
@@ -32,7 +32,7 @@ public class ElevatorMediator : EventMediator
 		dispatcher.Dispatch (GameEvents.WAIT_FOR_SCORE);
 	}
 
-	private void OnGameOver ()
+	private void OnGameOverAnimationFinished ()
 	{
 		view.ZoomFinished();
 	}
@@ -46,7 +46,7 @@ public class ElevatorMediator : EventMediator
 	void OnDestroy ()
 	{
 		dispatcher.RemoveListener (GameEvents.GAME_OVER, Activate);
-		dispatcher.RemoveListener (GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOver);
+		dispatcher.RemoveListener (GameEvents.GAMEOVER_ANIMATION_FINISHED, OnGameOverAnimationFinished);
 		dispatcher.RemoveListener (GameEvents.COUNT_UP_DONE, OnCountupDone);
 	}
 }

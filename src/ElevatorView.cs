@@ -90,9 +90,9 @@ public class ElevatorView : View
 	{
 		if (frameLeft != null && frameRight != null) {
 			// left and right frames arrive
-			float scrollHight = gameModel.currentHight / 10;
+			float scrollHeight = gameModel.currentHight / 10;
 			Vector2 offset = Vector2.zero;
-			offset.y = 1 + scrollHight;
+			offset.y = 1 + scrollHeight;
 			// Frames start 0.1 outside their place and slide back in before the texture scroll
 			// begins.
 			float pos_left = frameLeft.transform.localPosition.x - 0.1f;
@@ -103,8 +103,8 @@ public class ElevatorView : View
 			Sequence s = DOTween.Sequence ()
 				.Append (frameLeft.transform.DOLocalMoveX (pos_left + 0.1f, 0.2f, false))
 				.Join (frameRight.transform.DOLocalMoveX (pos_right - 0.1f, 0.2f, false))
-				.Append (frameLeft.material.DOOffset (offset, scrollHight).SetEase (Ease.InOutQuad))
-				.Join (frameRight.material.DOOffset (offset, scrollHight).SetEase (Ease.InOutQuad));
+				.Append (frameLeft.material.DOOffset (offset, scrollHeight).SetEase (Ease.InOutQuad))
+				.Join (frameRight.material.DOOffset (offset, scrollHeight).SetEase (Ease.InOutQuad));
 			
 			frameLeft.gameObject.SetActive (true);
 			frameRight.gameObject.SetActive (true);

@@ -16,7 +16,7 @@ public class GameOverMediator : EventMediator
     public override void OnRegister()
     {
         dispatcher.AddListener("WAIT_FOR_SCORE", OnWaitForScore);
-        dispatcher.AddListener("GAMEOVER_ANIMATION_FINISHED", OnGameoverAnimatinFinished);
+        dispatcher.AddListener("GAMEOVER_ANIMATION_FINISHED", OnGameOverAnimationFinished);
         view.dispatcher.AddListener(GameOverView.COUNT_UP_DONE, OnCountupDone);       
     }
 
@@ -24,7 +24,7 @@ public class GameOverMediator : EventMediator
     /// The stored high score is copied into oldHighscore and saved after the view has already shown
     /// oldHighscore.
     /// </summary>
-    private void OnGameoverAnimatinFinished()
+    private void OnGameOverAnimationFinished()
     {
         view.ShowHighscore();
         userState.oldHighscore = userState.highscore;
@@ -48,7 +48,7 @@ public class GameOverMediator : EventMediator
     private void OnDestroy()
     {
         dispatcher.RemoveListener("WAIT_FOR_SCORE", OnWaitForScore);
-        dispatcher.RemoveListener("GAMEOVER_ANIMATION_FINISHED", OnGameoverAnimatinFinished);
+        dispatcher.RemoveListener("GAMEOVER_ANIMATION_FINISHED", OnGameOverAnimationFinished);
         view.dispatcher.RemoveListener(GameOverView.COUNT_UP_DONE, OnCountupDone);
     }
 }

@@ -53,16 +53,16 @@ public class GameOverView : View
     /// </summary>
     IEnumerator TextAnimation()
     {
-        float myFloat = 1;
+        float shownHeight = 1;
         float duration = gameModel.currentHight / 10f;
-        DOTween.To(() => myFloat, x => myFloat = x, gameModel.currentHight, duration).SetEase(Ease.InOutQuad);
+        DOTween.To(() => shownHeight, x => shownHeight = x, gameModel.currentHight, duration).SetEase(Ease.InOutQuad);
         driveSound.Play();
         WaitForEndOfFrame delay = new WaitForEndOfFrame();
         // The loop ends when the tween reaches the target; with a height of 1 or less it never
         // runs and finishes at once.
-        while (myFloat < gameModel.currentHight)
+        while (shownHeight < gameModel.currentHight)
         {
-            heightCount.text = Mathf.RoundToInt(myFloat).ToString();
+            heightCount.text = Mathf.RoundToInt(shownHeight).ToString();
             yield return delay;
         }
         driveSound.Stop();

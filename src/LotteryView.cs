@@ -140,16 +140,16 @@ public class LotteryView : View
 		rewardEffects.rewardView = brick;
 		brick.GetComponent<Brick> ().ChangeToDumbBrick ();
 
-		foreach (SpriteRenderer renderes in brick.GetComponentsInChildren<SpriteRenderer>()) {
+		foreach (SpriteRenderer spriteRenderer in brick.GetComponentsInChildren<SpriteRenderer>()) {
 			// Foreground at order 50 draws the brick sprites above the card.
-			renderes.sortingLayerName = "Foreground";
-			renderes.sortingOrder = 50;
+			spriteRenderer.sortingLayerName = "Foreground";
+			spriteRenderer.sortingOrder = 50;
 		}
 
 		// Spine skeletons render through their MeshRenderer, so their sorting is set there.
-		foreach (SkeletonAnimation renderes in brick.GetComponentsInChildren<SkeletonAnimation>()) {
-			renderes.gameObject.GetComponent<MeshRenderer> ().sortingLayerName = "Foreground";
-			renderes.gameObject.GetComponent<MeshRenderer> ().sortingOrder = 50;
+		foreach (SkeletonAnimation skeletonAnimation in brick.GetComponentsInChildren<SkeletonAnimation>()) {
+			skeletonAnimation.gameObject.GetComponent<MeshRenderer> ().sortingLayerName = "Foreground";
+			skeletonAnimation.gameObject.GetComponent<MeshRenderer> ().sortingOrder = 50;
 		}
 
 	}

@@ -23,10 +23,10 @@ public class RubberReward : MonoBehaviour
         // StartCoroutine throws on an inactive object, so Init does nothing while the reward is
         // hidden.
         if(gameObject.activeInHierarchy)
-        StartCoroutine(DoIt());
+        StartCoroutine(PlayRewardEffects());
     }
 
-    IEnumerator DoIt()
+    IEnumerator PlayRewardEffects()
     {
         // Particle settings changing
         ParticleSystem.EmissionModule em_1 = part_1.emission;
