@@ -50,7 +50,7 @@ public class BackgroundMusicView : strange.extensions.mediation.impl.View
 	/// </summary>
 	public void UpdateScore (int score)
 	{
-		float currentPitchRange = Mathf.Min ((float)score / (float)pitchMaxScore, 1);
+		float currentPitchRange = Mathf.Min ((float)score / pitchMaxScore, 1);
 		float maxRange = maxPitch - minPitch;
 		audioSource.pitch = minPitch + currentPitchRange * maxRange;
 		// Both tracks share one pitch so a crossfade does not jump in tempo.

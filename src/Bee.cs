@@ -22,7 +22,7 @@ public class Bee : MonoBehaviour
 	void OnCollisionEnter2D()
 	{
 		s_renderer.enabled = false;
-		GameObject collision = Instantiate(collisionParticle) as GameObject;
+		GameObject collision = Instantiate(collisionParticle);
 
 		collision.transform.position = transform.position;
 

@@ -194,7 +194,7 @@ public class Brick : MonoBehaviour
 					// scrapes do not.
 					if (Mathf.Abs(contact.normal.x) < 0.5f)
 					{
-						GameObject particle = Instantiate(CollisionParticlesDirt[Random.Range(0, CollisionParticlesDirt.Count)]) as GameObject;
+						GameObject particle = Instantiate(CollisionParticlesDirt[Random.Range(0, CollisionParticlesDirt.Count)]);
 						particle.transform.position = new Vector3(contact.point.x, contact.point.y, 0);
 					}
 				}

@@ -188,8 +188,7 @@ public class DispenserView : View
 		// A 20-wide box swept down from the dispenser; the first brick it hits gives the stack
 		// top. With no hit, point is zero.
 		RaycastHit2D hit = Physics2D.BoxCast (new Vector2 (transform.position.x, transform.position.y), new Vector2 (20, 1), 0, Vector2.down, Mathf.Infinity, brickLayerMask);
-		float height = hit.point.y;
-		return height;
+		return hit.point.y;
 	}
 
 	// global method - always calculates distance to global current list count

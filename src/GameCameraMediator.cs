@@ -7,11 +7,6 @@ public class GameCameraMediator : EventMediator
 	[Inject]
 	public GameCameraView view { get; set; }
 
-	/// <summary>
-	/// Never assigned; the injected view is used instead.
-	/// </summary>
-	private GameCameraView _view;
-
 	public override void OnRegister ()
 	{
 		base.OnRegister ();

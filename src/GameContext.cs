@@ -21,7 +21,6 @@ public class GameContext : MVCSContext
 		// GameModel and UserState come from the Singleton holder and are bound by value, so
 		// injected commands and mediators share those same instances.
 		GameModel model = Singleton.Get<GameModel>();
-		model = Singleton.Get<GameModel>();
 		injectionBinder.Bind<GameModel>().ToValue(model);
 
 		UserState userState = Singleton.Get<UserState>();

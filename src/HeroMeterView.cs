@@ -60,7 +60,7 @@ public class HeroMeterView : View
     {
         // Fraction of the meter filled, capped at 1 so overfilling still reads as full. Example: 7
         // of 5 gives 1.4, shown as 1. A zero heroMeterFull yields infinity or NaN here.
-        float val = (float)gameModel.heroMeterCount/(float)gameModel.heroMeterFull;
+        float val = (float)gameModel.heroMeterCount/gameModel.heroMeterFull;
         val = Mathf.Min(1f, val);
 
         simpleSlider.val = val;

@@ -49,7 +49,7 @@ public class Language
         else
         {
             Fabric.Crashlytics.Crashlytics.RecordCustomException("LanguageKey Exception", "Language key: \"" + key + "\" not found", StackTraceUtility.ExtractStackTrace());
-            Debug.Log("StackTraceUtility.ExtractStackTrace (): " + UnityEngine.StackTraceUtility.ExtractStackTrace());
+            Debug.Log("StackTraceUtility.ExtractStackTrace (): " + StackTraceUtility.ExtractStackTrace());
             return string.Empty;
         }
     }
@@ -111,6 +111,6 @@ public class Language
     /// </summary>
     public Dictionary<string, string> GetTextMap(string language) 
     {
-        return Language.languageKeys[language];
+        return languageKeys[language];
     }
 }

@@ -28,8 +28,7 @@ public class ParticlePool : MonoBehaviour
         {
             GameObject p_clone = Instantiate(clone);
             p_clone.transform.SetParent(transform);
-            Vector3 _s = p_clone.transform.localScale;
-            p_clone.transform.localScale = _s * UnityEngine.Random.Range(1f, 2f);
+            p_clone.transform.localScale *= UnityEngine.Random.Range(1f, 2f);
             Vector2 random = UnityEngine.Random.insideUnitCircle;
             // Pieces are scattered in a disc of radius 290 local units around the pool.
             p_clone.transform.localPosition = new Vector3(random.x * 290, random.y * 290, 0f);

@@ -51,7 +51,7 @@ public class SettingsView : View
 	IEnumerator LoadNextScene()
 	{
 		// Waits for the click sound to end so it is not cut off when this scene unloads.
-		while ((clickSound.isPlaying))
+		while (clickSound.isPlaying)
 		{
 			yield return new WaitForEndOfFrame();
 		}

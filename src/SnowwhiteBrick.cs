@@ -29,7 +29,7 @@ public class SnowwhiteBrick : Brick
 			dwarfAnimation.state.AddAnimation(0, animationState, false, 0);
 			dwarfAnimation.state.AddAnimation(0, "default", true, 0);
 
-			yield return new WaitForSeconds((float)Random.Range(1, 2));
+			yield return new WaitForSeconds(Random.Range(1, 2));
 		}
 	}
 }

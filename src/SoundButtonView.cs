@@ -32,9 +32,8 @@ public class SoundButtonView : View
 	{ 
 		onIcon.SetActive (userState.soundIsOn);
 		offIcon.SetActive (!userState.soundIsOn);
-		var value = userState.soundIsOn ? 1 : 0;
 		// Volume is set fully on (1) or fully off (0), with nothing in between.
-		SoundManager.SetVolume ((float)value);
+		SoundManager.SetVolume (userState.soundIsOn ? 1 : 0);
 		storage.Save (userState);
 	}
 }

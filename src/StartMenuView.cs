@@ -123,7 +123,7 @@ public class StartMenuView : View
 
 	IEnumerator StartGame()
 	{
-		while ((startSound.isPlaying))
+		while (startSound.isPlaying)
 		{
 			yield return new WaitForEndOfFrame();
 		}
@@ -134,7 +134,7 @@ public class StartMenuView : View
 
 	IEnumerator CheckProgress()
 	{
-		while ((gameSceneLoading.progress < 0.98f))
+		while (gameSceneLoading.progress < 0.98f)
 		{
 			yield return new WaitForEndOfFrame();
 		}
@@ -150,7 +150,7 @@ public class StartMenuView : View
 
 	IEnumerator StartPromo()
 	{
-		while ((clickSound.isPlaying))
+		while (clickSound.isPlaying)
 		{
 			yield return new WaitForEndOfFrame();
 		}

@@ -29,7 +29,7 @@ public class TextIDHelper : MonoBehaviour
         Text text = GetComponentInChildren<Text>();
         if (text == null)
         {
-            text = GetComponent<UnityEngine.UI.Text>();
+            text = GetComponent<Text>();
         }
         return text;
     }
