@@ -24,8 +24,8 @@ public class CloudMover : MonoBehaviour {
         posY = Random.Range(posY - offsetY, posY + offsetY);
 
         transform.position = new Vector3(posX, posY, 0);
-        // The float overload of Random.Range is used here, so the duration can take any value from
-        // 60 to 80.
+        // The int overload of Random.Range is used here, so the duration is a whole number of
+        // seconds from 60 to 79.
         Tweener t = transform.DOMoveX(posX + 40, Random.Range(60, 80));
         t.OnComplete(ResetPosition);
         t.SetEase(Ease.Linear);

@@ -17,8 +17,7 @@ public class MilestoneView : View
     public static string BABY_TAP = "BABY_TAP";
 
     /// <summary>
-    /// IN_POSITION is not used in the code shown; OUT_POSITION is the local X the rhino slides to
-    /// when leaving.
+    /// IN_POSITION is unused; OUT_POSITION is the local X the rhino slides to when leaving.
     /// </summary>
     private const int IN_POSITION = 6;
     private const int OUT_POSITION = 14;
