@@ -109,10 +109,10 @@ public class BackgroundMusicView : strange.extensions.mediation.impl.View
 		}
 	}
 
-	void OnApplicationPause(bool _bool)
+	void OnApplicationPause(bool pauseStatus)
 	{
 		// Backgrounding the app opens the pause view only during normal play with lives left.
-		if(_bool && !pauseView.activeInHierarchy && !userState.isFirstSessionGamePlay && gameModel.currentLives>0)
+		if(pauseStatus && !pauseView.activeInHierarchy && !userState.isFirstSessionGamePlay && gameModel.currentLives>0)
 		{
 			pauseView.GetComponent<PauseView> ().Show ();
 		}
